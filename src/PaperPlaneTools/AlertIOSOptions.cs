@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PaperPlaneTools
+{
+  public class AlertIOSOptions
+  {
+  }
+}

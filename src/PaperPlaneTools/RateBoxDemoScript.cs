@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace PaperPlaneTools
+{
+  public class RateBoxDemoScript : MonoBehaviour
+  {
+    public Text infoText;
+  }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ShapeFX
+{
+  public class ShFX_SoftParticleFactorModifier : MonoBehaviour
+  {
+    public float SoftParticleFactor;
+  }
+}

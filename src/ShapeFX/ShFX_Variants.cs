@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ShapeFX
+{
+  public class ShFX_Variants : MonoBehaviour
+  {
+  }
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace SytaVex {
+	
+	public class ButtonMoreDiamonds: MonoBehaviour {
+		public Button button;
+		public Text text;
+
+		public int rewardedVideoStep;
+		
+		void Awake() {
+			button.onClick.AddListener(() => {
+				GetNbDiamondByForRewardedVideo();
+				// The step grows after the reward is read, so each later press offers
+				// diamond_by_reward_step more.
+				rewardedVideoStep++;
+			});
+		}
+
+		void AddDiamonds(int nb) {
+			// Adds one diamond per call and recurses nb times, each 0.01 s apart; nb of 0 or less
+			// still adds one.
+			DataManager.AddDiamonds(1);
+			try {
+				SoundManager.PlayEffect(SoundManager.e_Effects.Diamond, transform);
+			} catch {
+			}
+			if (nb <= 1) {
+				return;
+			}
+			Utils.DelayCallback(0.01f, this, () => {
+				AddDiamonds(nb - 1);
+			});
+		}
+
+		void Start() {
+			UpdateIHM();
+			InvokeRepeating("UpdateIHM", 0.1f, 0.1f);
+		}
+
+		void UpdateIHM() {
+			text.text = "+" + GetNbDiamondByForRewardedVideo();
+		}
+
+		public int GetNbDiamondByForRewardedVideo() {
+			// With the defaults, step 0 gives 50 and step 2 gives 150.
+			return DataManager.GetConfig().diamonds_by_reward + rewardedVideoStep * DataManager.GetConfig().diamonds_by_reward_step;
+		}
+	}
+
+}

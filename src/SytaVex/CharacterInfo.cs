@@ -1,0 +1,8 @@
+namespace SytaVex {
+	
+	public class CharacterInfo {
+		public int diamonds;
+		public int num;
+	}
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace SytaVex
+{
+	/// <summary>
+	/// Has no behaviour of its own.
+	/// </summary>
+	public class DontDestroy : MonoBehaviour 
+	{
+	}
+}

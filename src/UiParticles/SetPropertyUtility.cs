@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace UiParticles
+{
+  internal class SetPropertyUtility
+  {
+  }
+}

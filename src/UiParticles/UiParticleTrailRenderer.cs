@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UiParticles
+{
+  public class UiParticleTrailRenderer : MaskableGraphic
+  {
+  }
+}
