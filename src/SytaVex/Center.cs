@@ -89,7 +89,7 @@ namespace SytaVex {
 		public void Reset() {
 			Clean();
 			AddBeams();
-			if (game.mode == Game.Mode.Normal) {
+			if (game.mode == Game.Mode.Standard) {
 				for (int i = 0; i < NB_PLAYERS; i++) {
 					AddSlot(i);
 				}
@@ -115,7 +115,7 @@ namespace SytaVex {
 		void AddBeams() {
 			int level = DataManager.GetLevel();
 			int nbBeams = 1;
-			if(game.mode == Game.Mode.Normal) {
+			if(game.mode == Game.Mode.Standard) {
 				if(level >= 200) {
 					// Random.Range with ints excludes the upper bound: 2 to 5 beams at level 200
 					// and up, 2 to 4 from 100, 2 to 3 from 50, 2 from 5, else 1.

@@ -23,7 +23,7 @@ namespace SytaVex {
 
 			AdManager.Instance.ShowAD();
 
-			if(game.mode == Game.Mode.NORMAL)
+			if(game.mode == Game.Mode.Standard)
 			{
 				rankingText.text = Utils.DisplayRanking(game.playerRanking);
 				
@@ -52,7 +52,7 @@ namespace SytaVex {
 			// else must fade them in.
 			rankingText.color = new Color(0f,1f,0f,0f);
 
-			levelText.text = game.mode == Game.Mode.NORMAL ? "关卡 "+DataManager.GetLevel() : "挑战 "+game.menuChallenge.numChallenge;
+			levelText.text = game.mode == Game.Mode.Standard ? "关卡 "+DataManager.GetLevel() : "挑战 "+game.menuChallenge.numChallenge;
 			levelText.color = new Color(1f,1f,1f,0f);
 		}
 
