@@ -11,9 +11,9 @@ namespace SytaVex {
 		
 		void Awake() {
 			button.onClick.AddListener(() => {
-				GetNbDiamondByForRewardedVideo();
-				// The step grows after the reward is read, so each later press offers
+				// The reward is given before the step grows, so each later press offers
 				// diamond_by_reward_step more.
+				AddDiamonds(GetNbDiamondByForRewardedVideo());
 				rewardedVideoStep++;
 			});
 		}

@@ -25,7 +25,7 @@ namespace SytaVex {
 			if (info == null) {
 				info = new CharacterInfo();
 			}
-			GetComponent<RectTransform>().localPosition = MenuCustom.GetPosByNum(1);
+			GetComponent<RectTransform>().localPosition = MenuCustom.GetPosByNum(num);
 			button.onClick.AddListener(delegate {
 				// Locked characters ask for confirmation before unlocking; num of -1 needs no
 				// unlock and selects straight away.

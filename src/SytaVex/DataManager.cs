@@ -379,7 +379,8 @@ public class DataManager : MonoBehaviour
 	/// </summary>
 	public static ParkJson GetPark()
 	{
-		return Utils.JsonToObject<ParkJson>(GetString(PARK, "{}"));
+		// With nothing saved, the park starts with one active tile at (0, 0) and no activity.
+		return Utils.JsonToObject<ParkJson>(GetString(PARK, "{\"map\":[{\"x\":0,\"z\":0,\"hasActivity\":-1}]}"));
 	}
 	public static void SetPark(ParkJson json)
 	{

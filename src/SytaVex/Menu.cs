@@ -61,6 +61,9 @@ namespace SytaVex
             bChallenges.onClick.AddListener(delegate {
                 game.status = Game.Status.MenuChallenges;
             });
+            bPark.onClick.AddListener(delegate {
+                game.GoPark();
+            });
             // Passing true caps the scale at 1, so on screens wider than 9:16 the buttons do not
             // grow past their authored size.
             buttons.GetComponent<RectTransform>().localScale = MenuCustom.GetScale(true);

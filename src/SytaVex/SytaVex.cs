@@ -424,6 +424,11 @@ namespace SytaVex {
 
 		void Start()
 		{
+			buttonClose.onClick.AddListener(()=>
+				{
+					Destroy(gameObject);
+				});
+
 			buttonSoundEffect.onClick.AddListener(()=>
 				{
 					// Each click flips the master audio source's mute state.
