@@ -33,6 +33,7 @@ namespace Example
                     rest.Add(args[i]);
                 }
             }
+            Driver.Out = Console.Out;
             if (rest.Count > 0)
             {
                 Driver.Execute(string.Join(" ", rest));

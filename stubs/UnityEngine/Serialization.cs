@@ -26,15 +26,9 @@ namespace UnityEngine
                 List<FieldInfo> list = new List<FieldInfo>();
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    {
-                        if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
-                        {
-                            list.Add(f);
-                        }
-                    }
+                    list.InsertRange(0, t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                        .Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))));
                 }
-                list.Reverse();
                 fields = list.ToArray();
                 cache[type] = fields;
             }
