@@ -61,6 +61,7 @@ namespace Example
         public static SytaVex.Game Start(string prefs, int seed)
         {
             Engine.Reset();
+            Screen.SetResolution((int)Scene.WIDTH, (int)Scene.HEIGHT, true);
             PlayerPrefs.Open(prefs);
             UnityEngine.Random.InitState(seed);
             return Scene.Build();

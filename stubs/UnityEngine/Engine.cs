@@ -391,6 +391,9 @@ namespace UnityEngine
         public static int width { get; private set; } = 1242;
         public static int height { get; private set; } = 2208;
 
+        /// <summary>
+        /// Host: the screen's size in pixels.
+        /// </summary>
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;

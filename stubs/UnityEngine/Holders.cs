@@ -122,7 +122,6 @@ namespace UnityEngine
         }
 
         public void SetBool(int id, bool value) { parameters[id] = value; }
-        public bool GetBool(int id) { return parameters.TryGetValue(id, out object v) && (bool)v; }
         public void SetInteger(int id, int value) { parameters[id] = value; }
         public int GetInteger(int id) { return parameters.TryGetValue(id, out object v) ? (int)v : 0; }
         public void SetTrigger(int id) { parameters[id] = true; }
@@ -131,11 +130,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute { get; set; }
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
         }
     }
 

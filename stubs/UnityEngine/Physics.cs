@@ -274,12 +274,6 @@ namespace UnityEngine
             }
         }
 
-        public float fieldOfView
-        {
-            get { return m_FieldOfView; }
-            set { m_FieldOfView = value; }
-        }
-
         private float TanHalf { get { return (float)Math.Tan(m_FieldOfView * Mathf.Deg2Rad / 2f); } }
         private float Aspect { get { return (float)Screen.width / Screen.height; } }
 

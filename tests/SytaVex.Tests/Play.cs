@@ -53,6 +53,7 @@ namespace SytaVex.Tests
                 Driver.Execute(line);
             }
             Driver.Out = Console.Out;
+            Assert.Empty(Engine.Errors);
             return output.ToString();
         }
 
