@@ -179,7 +179,7 @@ namespace Example
             GameObject go = Child(name, parent);
             go.tag = "Player";
             go.layer = 9;
-            Box(go, new Vector3(0, 0.8f, 0), new Vector3(0.8f, 1.6f, 0.8f));
+            Box(go, new Vector3(0, 0.8f, 0), new Vector3(0.6f, 1.6f, 0.6f));
             Player player = go.AddComponent<Player>();
             GameObject pseudo = Child("playerPseudo", go.transform, typeof(Canvas));
             pseudo.transform.localPosition = new Vector3(0, 2.6f, 0);
@@ -240,7 +240,7 @@ namespace Example
             rm.PlayerName = Txt("PlayerName", prefabs, 0, 0).gameObject;
             rm.Beam = Prefab("Beam");
             rm.Beam.tag = "Beam";
-            Box(rm.Beam, new Vector3(0, 0.6f, 3f), new Vector3(0.4f, 0.5f, 6f), true);
+            Box(rm.Beam, new Vector3(0, 0.3f, 3f), new Vector3(0.1f, 0.2f, 6f), true);
             rm.Beam.AddComponent<Beam>();
 
             Transform content = PopupRoot("popupSetting", out PopupSetting setting);

@@ -29,12 +29,13 @@ namespace SytaVex.Tests
         [Fact]
         public void StandardRoundCountsDownJumpsSpeedsUpAndDrops()
         {
-            Game game = Play.Start();
+            Game game = Play.Start(() => DataManager.SetInt("LEVEL", 30));
             Play.Run("click bPlay\nwait 0.3");
             Assert.Equal("3", Play.Find<Text>("menuGame/textSpeed").text);
             Play.Run("wait 1.3");
             Assert.Equal(Game.Status.Playing, game.status);
             Assert.Equal(5, game.GetPlayer().Length);
+            Assert.Equal(2, game.center.GetBeams().Length);
 
             Play.Run("tap 600 1100");
             Assert.Equal(Player.Status.Jumping, game.player.status);
@@ -45,13 +46,16 @@ namespace SytaVex.Tests
             Assert.Equal(Player.Status.Resting, game.player.status);
 
             bool opponentJumped = false;
-            for (int i = 0; i < 240 && game.status == Game.Status.Playing; i++)
-            {
-                Engine.Frame();
+            Play.Dodge(game, 20, () => {
                 opponentJumped |= game.GetPlayer().Any(p => !p.isThePlayer && p.status == Player.Status.Jumping);
-            }
+                return game.center.round >= 3;
+            });
             Assert.True(opponentJumped);
-            Assert.True(game.center.round > 1 || game.status == Game.Status.Losing);
+            Assert.Equal(Game.Status.Playing, game.status);
+            Assert.Equal("加速", Play.Find<Text>("menuGame/textSpeed").text);
+            Assert.True(game.center.GetDegree() > Center.DEGREE);
+            Assert.True(game.player.JumpDuration() < Center.ROUND_TIME_DEFAULT / Center.NB_PLAYERS * Player.JUMP_COEL_DURATION);
+
             for (int i = 0; i < 600 && game.status == Game.Status.Playing; i++)
             {
                 Engine.Frame();
