@@ -7,12 +7,13 @@ namespace SytaVex {
     /// </summary>
     public class Floating : MonoBehaviour
     {
+        private static float DURATION = 1f;
+
         public Vector3 PositionDirection = new Vector3(2, 4, 0);
-        public float duration = 1f;
 
         void Start()
         {
-            transform.DOMove(transform.position + PositionDirection, duration).OnComplete(() => {
+            transform.DOMove(transform.position + PositionDirection, DURATION).OnComplete(() => {
                 Destroy(gameObject);
             });
         }

@@ -312,6 +312,7 @@ namespace SytaVex.Tests
             {
                 Console.SetIn(input);
                 Console.SetOut(console);
+                File.Delete(prefs);
             }
         }
 
