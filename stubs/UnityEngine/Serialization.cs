@@ -183,9 +183,13 @@ namespace UnityEngine
             Engine.roots.Add(clone);
             if ((object)parent != null)
             {
+                // SetParent wakes the clone when its new place is active.
                 clone.transform.SetParent(parent, false);
             }
-            Engine.Refresh(clone);
+            else
+            {
+                Engine.Refresh(clone);
+            }
             return clone;
         }
 

@@ -202,11 +202,6 @@ namespace UnityEngine
                 parentT.children[parentT.children.IndexOf(this)] = r;
             }
             go.components[0] = r;
-            int i = Engine.components.IndexOf(this);
-            if (i >= 0)
-            {
-                Engine.components[i] = r;
-            }
             destroyed = true;
         }
     }
