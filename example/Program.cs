@@ -99,7 +99,14 @@ namespace Example
                     Drag(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), F(a[5]));
                     break;
                 case "click":
-                    Click(rest);
+                    if (a.Length == 3 && int.TryParse(a[2], out int n))
+                    {
+                        Click(a[1], n);
+                    }
+                    else
+                    {
+                        Click(rest);
+                    }
                     break;
                 case "type":
                     TypeText(a[1], string.Join(" ", a.Skip(2)));
@@ -155,12 +162,17 @@ namespace Example
             Release();
         }
 
-        private static void Click(string path)
+        /// <summary>
+        /// Presses the last active, interactable button on the path, or the button of the nth active match (1 is the first).
+        /// </summary>
+        private static void Click(string path, int n = 0)
         {
-            Button button = FindAll(path).Select(g => g.GetComponent<Button>()).LastOrDefault(b => b != null && b.interactable);
-            if (button == null)
+            Button button = n > 0
+                ? FindAll(path).Skip(n - 1).FirstOrDefault()?.GetComponent<Button>()
+                : FindAll(path).Select(g => g.GetComponent<Button>()).LastOrDefault(b => b != null && b.interactable);
+            if (button == null || !button.interactable)
             {
-                Out.WriteLine("no button " + path);
+                Out.WriteLine("no button " + path + (n > 0 ? " " + n : ""));
                 return;
             }
             button.onClick.Invoke();

@@ -30,6 +30,8 @@ public abstract class ParkActivity : MonoBehaviour
 
     public Park park {get;set;}
 
+    public ParkMapElementJson info {get;set;}
+
 	#region UNITY METHODS
     protected virtual void Awake () {
 		// The queue point is optional. Without it, characters join by coming within
@@ -208,6 +210,7 @@ public abstract class ParkActivity : MonoBehaviour
     public virtual void Rotate (float angle) 
     {
         transform.localEulerAngles += new Vector3(0,angle,0);
+        info.rotationActivity = transform.localEulerAngles.y;
         // Rotation changes the walkable area, so the nav mesh is rebuilt.
         park.navMeshBaker.BuildMap();
     }

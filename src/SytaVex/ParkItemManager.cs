@@ -301,6 +301,7 @@ namespace SytaVex {
 				aj,
 				() => {
 					ParkActivity pa = func(pme);
+					pa.info = pme.info;
 					// Scale starts at zero so the DOScale tween grows the object from nothing.
 					pa.transform.localScale = Vector3.zero;
 					pa.transform

@@ -78,6 +78,7 @@ namespace SytaVex {
 			ret.park = park;
 			ret.info.x = x;
 			ret.info.z = z;
+			ret.info.hasActivity = Activity.None;
 
 			return ret;
 		}
@@ -119,6 +120,7 @@ namespace SytaVex {
 				parkActivity = park.parkItemManager.AddSandbox(ret);
 			}
 			if(parkActivity != null) {
+				parkActivity.info = parkMapElementJson;
 				parkActivity.Rotate(parkMapElementJson.rotationActivity);
 			}
 

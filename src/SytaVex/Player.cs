@@ -136,6 +136,7 @@ namespace SytaVex {
                     {
                         game.menuChallenge.DoubleJump();
                     }
+                    playerSlot.ToucheDoubleJump();
                     Shake(0.4f);
                 }
                 else
@@ -161,6 +162,7 @@ namespace SytaVex {
                     {
                         game.menuChallenge.Points(nbDiamonds);
                     }
+                    _beamNbTurn = playerSlot.beamNbTurn;
                 }
                 callback?.Invoke();
                 // A tap made during a double jump is stored and starts a new jump right after
@@ -322,6 +324,7 @@ namespace SytaVex {
         public void Reset(bool character)
         {
             status = Status.Resting;
+            _beamNbTurn = 0;
             this.gameObject.SetActive(true);
             if (character && isThePlayer)
             {

@@ -44,6 +44,7 @@ namespace SytaVex.Tests
             Assert.NotEqual(Quaternion.identity.w, character.localRotation.w);
             Play.Run("wait 1");
             Assert.Equal(Player.Status.Resting, game.player.status);
+            Assert.Contains(game.player.playerSlot.transform.Cast<Transform>(), t => t.name == "FXImpactDouble(Clone)");
 
             bool opponentJumped = false;
             Play.Dodge(game, 20, () => {
@@ -136,8 +137,7 @@ namespace SytaVex.Tests
         {
             Game game = Play.Start();
             Play.Run("click bChallenges\nwait 1");
-            game.menuChallenges.contentScroll.GetComponentsInChildren<Challenge>()[0].button.onClick.Invoke();
-            Play.Run("wait 0.5");
+            Play.Run("click Challenge(Clone) 1\nwait 0.5");
             Assert.Equal(Game.Status.WillChallenge, game.status);
             Assert.Equal("10", game.menuChallenge.jump.tCounter.text);
             Play.Run("click bStart\nwait 2");
@@ -160,6 +160,13 @@ namespace SytaVex.Tests
             Assert.Equal(Game.Status.Losing, game.status);
             Assert.Equal("失败", Play.Find<Text>("menuWin/rankingText").text);
             Assert.Equal(1, DataManager.GetNumChallenge());
+
+            DataManager.SetNumChallenge(2);
+            Play.Run("wait 2.5\nclick Challenge(Clone) 3\nwait 0.5\nclick bStart\nwait 2");
+            Assert.Equal(10, game.menuChallenge.points.GetVal());
+            Play.Dodge(game, 60, () => game.player.playerSlot.beamNbTurn >= 4 && game.player.status == Player.Status.Resting);
+            Assert.Equal(4, game.player.playerSlot.beamNbTurn);
+            Assert.Equal(6, game.menuChallenge.points.GetVal());
         }
 
         [Fact]
@@ -177,13 +184,12 @@ namespace SytaVex.Tests
             Assert.Equal(0, DataManager.GetNumCharacter());
             Assert.True(cells[0].iSelected.gameObject.activeSelf);
 
-            cells[1].button.onClick.Invoke();
-            Play.Run("wait 0.2");
-            Assert.Equal("Unlock this character for 100 diamonds ?", Play.Find<Text>("popUpConfirm(Clone)/content/mainText").text);
+            Play.Run("click MCCharacter(Clone) 3\nwait 0.2");
+            Assert.Equal("Unlock this character for 200 diamonds ?", Play.Find<Text>("popUpConfirm(Clone)/content/mainText").text);
             Play.Run("click buttonRight\nwait 0.2");
-            Assert.True(DataManager.IsUnlockNumCharacter(1));
-            Assert.Equal(1, DataManager.GetNumCharacter());
-            Assert.NotNull(Driver.Find("player/character2(Clone)"));
+            Assert.True(DataManager.IsUnlockNumCharacter(2));
+            Assert.Equal(2, DataManager.GetNumCharacter());
+            Assert.NotNull(Driver.Find("player/character3(Clone)"));
 
             Play.Run("click bThemes\nwait 1");
             Assert.False(game.menuCustom.bThemes.interactable);
@@ -247,13 +253,13 @@ namespace SytaVex.Tests
             Assert.Equal(2, park.GetActiveParkMapElements().Length);
             Assert.Equal(900, DataManager.GetDiamonds());
 
-            ParkMapElement home = park.GetParkMapElements().Single(e => e.info.x == 0 && e.info.z == 0);
-            Play.TapAt(home.buttonsAddActivities);
+            Assert.True(right.buttonsAddActivities.activeSelf);
+            Play.TapAt(right.buttonsAddActivities);
             Play.Run("click bAddTree\nclick buttonRight\nwait 1");
             ParkTree tree = park.GetParkTrees().Single();
-            Assert.Equal(ParkMapElement.Activity.Tree, home.info.hasActivity);
-            Play.Run("click bRotation");
-            Assert.Equal(45f, tree.transform.localEulerAngles.y, 3);
+            Assert.Equal(ParkMapElement.Activity.Tree, right.info.hasActivity);
+            Play.Run("click bRotation\nclick bRotation");
+            Assert.Equal(90f, tree.transform.localEulerAngles.y, 3);
             Play.Run("click bEdit\nclick bCharacterAdd\nclick buttonRight\nwait 1");
             ParkCharacter visitor = park.GetParkCharacters().Single();
             Assert.Equal(830, DataManager.GetDiamonds());
@@ -268,7 +274,7 @@ namespace SytaVex.Tests
             Play.Run("wait 1");
             Assert.Equal(831, DataManager.GetDiamonds());
 
-            Play.Run("tap 400 900\nwait 0.2");
+            Play.Run("tap 300 1300\nwait 0.2");
             Assert.Equal(ParkCharacter.State.Move, visitor.state);
             Vector3 camera = park.cam.transform.position;
             Play.Run("drag 600 1100 800 1300 0.5\nclick bZoomPlus");
@@ -280,12 +286,16 @@ namespace SytaVex.Tests
             Assert.Empty(park.GetComponentsInChildren<ParkMapElement>(true));
 
             ParkJson saved = DataManager.GetPark();
-            Assert.Equal(2, saved.map.Length);
+            Assert.Equal(new[] { ParkMapElement.Activity.None, ParkMapElement.Activity.Tree }, saved.map.Select(e => e.hasActivity));
             Assert.Equal(1, saved.nbCharacters);
             Assert.Equal(1, saved.zoom);
+            Play.Run("click bPark\nwait 1\nclick bBack\nwait 0.5");
+            PlayerPrefs.Save();
+            park = Play.Start(null, prefs).park;
             Play.Run("click bPark\nwait 1");
             Assert.Equal(2, park.GetActiveParkMapElements().Length);
-            Assert.Single(park.GetParkTrees());
+            Assert.Equal(90f, park.GetParkTrees().Single().transform.localEulerAngles.y, 3);
+            Assert.Single(park.GetComponentsInChildren<ParkActivity>());
             Assert.Single(park.GetParkCharacters());
         }
 
