@@ -136,8 +136,7 @@ namespace SytaVex.Tests
         public void ChallengeRoundWinsAndSavesOrLoses()
         {
             Game game = Play.Start();
-            Play.Run("click bChallenges\nwait 1");
-            Play.Run("click Challenge(Clone) 1\nwait 0.5");
+            Play.Run("click bChallenges\nwait 1\nclick Challenge(Clone) 1\nwait 0.5");
             Assert.Equal(Game.Status.WillChallenge, game.status);
             Assert.Equal("10", game.menuChallenge.jump.tCounter.text);
             Play.Run("click bStart\nwait 2");
