@@ -131,8 +131,8 @@ namespace SytaVex {
                         SetRank();
                         menuRevive.Invoke("Display", 1.0f);
                     break;
-                    // If the config has revive off yet marked as configured, the early return
-                    // leaves _status unchanged, so Losing is never stored.
+                    // If the config has revive off yet marked as configured, the game goes straight
+                    // back to the menu and the early return keeps Losing from being stored.
                     case Status.Losing:
                         GANewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Fail);
                         if(DataManager.GetConfig().revive == false && DataManager.GetConfig().IsConfigRevive()){
@@ -231,11 +231,10 @@ namespace SytaVex {
         }
 
         /// <summary>
-        /// Returns to a menu only when the config's revive flag is set.
+        /// Returns to the menu of the current mode, whatever the config's revive flag.
         /// </summary>
         void DisplayMenu(){
-            if(DataManager.GetConfig().revive)
-                DisplayMenuStatus();
+            DisplayMenuStatus();
         }
 
          /// <summary>

@@ -18,10 +18,10 @@ namespace SytaVex
 
         public static float WIDTH = 1242;
         /// <summary>
-        /// Computed once when the class is first used, so a later change in screen width does not
-        /// update it.
+        /// Read from the screen at each use, since the engine refuses screen reads while it loads
+        /// the scene.
         /// </summary>
-        public static float SCALE = Screen.width / WIDTH;
+        public static float SCALE => Screen.width / WIDTH;
 
         public Game game;
         public Button bSetting;

@@ -85,9 +85,7 @@ namespace SytaVex
             AddChallenges3(2, 20, 10, 10, 30);
             AddChallenges3(2, 10, 10, 15, 30);
             AddChallenges3(2, 10, 20, 10, 30);
-            // Same arguments as two calls above, so those four challenges appear twice; the
-            // later-numbered 3-beam block does the same.
-            AddChallenges3(2, 10, 10, 15, 30);
+            AddChallenges3(2, 10, 20, 15, 20);
             AddChallenges3(2, 20, 20, 15, 20);
             AddChallenges3(2, 20, 20, 10, 30);
             AddChallenges3(2, 20, 10, 15, 30);
@@ -104,7 +102,7 @@ namespace SytaVex
             AddChallenges3(3, 20, 10, 10, 30);
             AddChallenges3(3, 10, 10, 15, 30);
             AddChallenges3(3, 10, 20, 10, 30);
-            AddChallenges3(3, 10, 10, 15, 30);
+            AddChallenges3(3, 10, 20, 15, 20);
             AddChallenges3(3, 20, 20, 15, 20);
             AddChallenges3(3, 20, 20, 10, 30);
             AddChallenges3(3, 20, 10, 15, 30);

@@ -23,10 +23,11 @@ namespace SytaVex {
 
 		void Start()
 		{
-			string value = "玩家";
+			string value = DataManager.GetPseudo("玩家");
 			PlaceOlderPlayerName.text = value;
 			TextPlayerName.text = value;
 			DataManager.SetPseudo(value);
+			game.player.SetPseudo(value);
 		}
 
 		public void OnPseudoEdit (string value) 

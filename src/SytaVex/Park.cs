@@ -173,7 +173,7 @@ namespace SytaVex {
 			foreach(var element in GetParkMapElements())
 			{
 				element.Init();
-				// Elements are created inactive after Init.
+				// Saved elements are made active, without the grow animation.
 				element.Active(false);
 			}
 

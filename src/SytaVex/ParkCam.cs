@@ -14,7 +14,7 @@ namespace SytaVex
         public static int ZOOM_LIMIT = 10;
         private static int ZOOM_DEFAULT = 14;
         private static float SPEED = 30f;
-        private static float SCALE = Screen.width * Screen.height / 2;
+        private static float SCALE => Screen.width * Screen.height / 2;
 
         public Park park;
         public Camera cam;

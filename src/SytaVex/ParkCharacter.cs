@@ -254,11 +254,11 @@ namespace SytaVex {
         {
             if (!CleanAction())
                 return;
-            // Set before the checks, so a full or refused activity still stays recorded as ongoing
-            // and blocks random state changes.
-            onGoingActivity = activity;
-            if (onGoingActivity != null && !activity.IsFull() && onGoingActivity.AddCharacter(this))
+            // Recorded as ongoing only once joined, so a full or refused activity leaves the visitor
+            // free to change state.
+            if (activity != null && !activity.IsFull() && activity.AddCharacter(this))
             {
+                onGoingActivity = activity;
                 activity.transform.DOShakeScale(0.3f, 0.1f, 10);
                 state = activity.GetParkActivity();
             }

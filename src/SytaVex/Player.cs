@@ -325,6 +325,10 @@ namespace SytaVex {
         {
             status = Status.Resting;
             _beamNbTurn = 0;
+            // A jump killed by a fall never lands, so its double-jump and queued-tap flags are
+            // cleared here.
+            _doubleJump = false;
+            _willJump = false;
             this.gameObject.SetActive(true);
             if (character && isThePlayer)
             {

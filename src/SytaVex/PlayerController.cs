@@ -105,8 +105,9 @@ namespace SytaVex
             if (game.status == Game.Status.Diamonds)
             {
                 // The lap moves only while a touch is held and the turn to 90 degrees is finished.
-                // The exact float comparisons rely on MoveTowards landing exactly on its target.
-                if (!CanDiamondsMove() || transform.position.y != 0 || transform.localEulerAngles.y != ROTATION_DIAMONDS)
+                // The angle read back from the rotation can carry a tiny float error, so it is
+                // compared approximately.
+                if (!CanDiamondsMove() || transform.position.y != 0 || !Mathf.Approximately(transform.localEulerAngles.y, ROTATION_DIAMONDS))
                 {
                     return;
                 }

@@ -298,6 +298,7 @@ namespace UnityEngine
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+        public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-30f); }
         public static float Clamp01(float f) { return f < 0f ? 0f : (f > 1f ? 1f : f); }
 
         public static float Clamp(float value, float min, float max)

@@ -68,8 +68,9 @@ namespace SytaVex.Tests
         [Fact]
         public void LoseShowsRankingAndLevelThenTheMenu()
         {
+            // Two taps as the beam arrives: the player falls during a double jump.
             Game game = Play.Start();
-            Play.Run("click bPlay\nwait 7");
+            Play.Run("click bPlay\nwait 5.02\ntap 600 1100\ntap 600 1100\nwait 1");
             Assert.Equal(Game.Status.Losing, game.status);
             Assert.Equal(Utils.DisplayRanking(game.playerRanking), Play.Find<Text>("menuWin/rankingText").text);
             Assert.True(game.playerRanking > 1);
@@ -77,6 +78,18 @@ namespace SytaVex.Tests
             Play.Run("wait 2.5");
             Assert.Equal(Game.Status.Menu, game.status);
             Assert.Equal(1, DataManager.GetLevel());
+
+            // The next round's second tap still spins the player.
+            Play.Run("click bPlay\nwait 1.6\ntap 600 1100\ntap 600 1100\nwait 0.2");
+            Assert.NotEqual(Quaternion.identity.w, game.player.transform.Cast<Transform>().Last().localRotation.w);
+
+            DataManager.SetConfig("{\"data\":{\"revive\":false}}");
+            for (int i = 0; i < 900 && game.status != Game.Status.Losing; i++)
+            {
+                Engine.Frame();
+            }
+            Play.Run("wait 2.5");
+            Assert.Equal(Game.Status.Menu, game.status);
         }
 
         [Fact]
@@ -128,6 +141,11 @@ namespace SytaVex.Tests
             Assert.True(cells[1].button.interactable);
             Assert.False(cells[1].iDone.gameObject.activeSelf);
             Assert.False(cells[2].button.interactable);
+            string[] threeGoalSets = game.menuChallenges.infos
+                .Where(i => new[] { i.nbJump, i.nbDoubleJumps, i.nbPoints, i.nbSeconds }.Count(n => n > 0) == 3)
+                .Select(i => (i.nbBeams, i.nbJump, i.nbDoubleJumps, i.nbPoints, i.nbSeconds)).Chunk(4)
+                .Select(set => string.Join(" ", set)).ToArray();
+            Assert.Equal(32, threeGoalSets.Distinct().Count());
             Play.Run("click menuChallenges/bBack\nwait 1");
             Assert.Equal(Game.Status.Menu, game.status);
         }
@@ -201,13 +219,19 @@ namespace SytaVex.Tests
         [Fact]
         public void PlayerNameIsShownSavedAndFallsBack()
         {
-            Game game = Play.Start();
+            string prefs = Play.NewPrefs();
+            Game game = Play.Start(null, prefs);
             Play.Run("type inputField Zoe");
             Assert.Equal("Zoe", Play.Find<Text>("TextPlayerName").text);
             Assert.Equal("Zoe", DataManager.GetPseudo(""));
             Assert.Equal("Zoe", game.player.playerPseudo.pseudoText.text);
             Play.Run("type inputField");
             Assert.Equal("Zoe", Play.Find<Text>("TextPlayerName").text);
+
+            PlayerPrefs.Save();
+            game = Play.Start(null, prefs);
+            Assert.Equal("Zoe", Play.Find<Text>("TextPlayerName").text);
+            Assert.Equal("Zoe", game.player.playerPseudo.pseudoText.text);
         }
 
         [Fact]

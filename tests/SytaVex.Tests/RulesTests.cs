@@ -93,6 +93,18 @@ namespace SytaVex.Tests
             Play.Run("click bCharacterAdd");
             Assert.Equal("You must increase the size of your park, before you can do character.", Alert());
 
+            // A full ride turns a fourth visitor away and leaves it free.
+            ParkActivity tree = park.parkItemManager.AddTree(Tile(park, 0, 0));
+            park.AddCharacter();
+            Play.Run("wait 0.1");
+            ParkCharacter[] visitors = park.GetParkCharacters();
+            foreach (ParkCharacter visitor in visitors)
+            {
+                visitor.DoActivity(tree);
+            }
+            Assert.Equal(3, visitors.Count(v => v.onGoingActivity == tree));
+            Assert.Null(visitors[3].onGoingActivity);
+
             park = EnterPark(1, 10);
             Play.Run("click bCharacterAdd");
             Assert.Equal("You don't have enough diamonds.\nPrice: 20 diamonds.", Alert());
