@@ -19,6 +19,8 @@ namespace SytaVex {
 
 		public bool left { get; set; } = true;
 		public bool willChange { get; set; } = true;
+
+		private bool _shrinking;
 		
 
 		private void Start() {
@@ -59,9 +61,9 @@ namespace SytaVex {
 		}
 
 		void Update() {
-			// Runs every frame while in these states, so the shrink tween restarts each frame
-			// after the kill.
-			if (game.status == Game.Status.Losing || game.status == Game.Status.WillDiamonds || game.status == Game.Status.Winning) {
+			// The shrink starts once, on the first frame in these states, and runs to its end.
+			if (!_shrinking && (game.status == Game.Status.Losing || game.status == Game.Status.WillDiamonds || game.status == Game.Status.Winning)) {
+				_shrinking = true;
 				transform.DOKill();
 				transform.DOScale(0.1f, 0.3f).OnComplete(() => {
 					Destroy(gameObject);

@@ -34,6 +34,7 @@ namespace SytaVex {
             if(game.status == Game.Status.Menu){
                 if(!_animDone)
                     return;
+                    transform.DOKill();
                     Reset();
                     _animDone = false;
             }

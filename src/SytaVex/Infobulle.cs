@@ -66,8 +66,7 @@ namespace SytaVex {
 
             infobulle.gameObject.SetActive(true);
 
-            // A new Sprite copy is made on every call.
-            infobulle.sprite = Instantiate(spriteActivity, parkCharacter.transform);
+            infobulle.sprite = spriteActivity;
 
         }
 

@@ -78,9 +78,9 @@ namespace SytaVex
         {
             var rT = g.GetComponent<RectTransform>();
             rT.DOKill();
-            // While the screen is hidden, both lists slide in from the right; when shown, only the
-            // selected one does. Hide passes -1, so both lists then slide out.
-            if (_index == index || _isShow == false) {
+            // While the screen is shown, only the selected list slides in from the right. Hide
+            // passes -1, so both lists then slide out.
+            if (_index == index && _isShow == true) {
                 Vector3 v = rT.anchoredPosition;
                 v.x = Utils.WIDTH * GetScale().x;
                 rT.anchoredPosition = v;

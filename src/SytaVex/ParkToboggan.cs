@@ -50,7 +50,7 @@ namespace SytaVex {
                         .OnComplete(delegate
                         {
                             pc.transform.DOLocalRotate(
-                                pc.transform.localEulerAngles - new Vector3(0f, 0f, -45f), 0.25f)
+                                pc.transform.localEulerAngles - new Vector3(-45f, 0f, 0f), 0.25f)
                                 .OnComplete(delegate
                                 {
                                     // Clean-up runs only at the end of the last tween; killing the

@@ -128,7 +128,7 @@ namespace SytaVex {
 			// Only the local player's landings make a sound.
 			if(player.isThePlayer)
 			{
-				SoundManager.PlayEffect (SoundManager.e_Effects.LandingJump, transform);
+				SoundManager.PlayEffect (SoundManager.e_Effects.LandingDoubleJump, transform);
 			}
 
 			// The double jump shakes harder (0.6) than the single jump (0.1).
@@ -160,7 +160,7 @@ namespace SytaVex {
 		public GameObject content;
 		public GameObject buttonGroups;
 
-		public static float SCALE = Screen.width / 1242f;
+		public static float SCALE => Screen.width / 1242f;
 
 		public static void DisplayPopUpMenu (ResourcesManager resourcesManager, string title, Button[] buttons, bool scaleContent = true, Action callbackButtonClose = null, string labelButtonClose = "Close")
 		{
@@ -177,8 +177,8 @@ namespace SytaVex {
 			}
 
 			// The content height grows with the buttons: a 460 base plus the height of each
-			// button, plus spacing.
-			float offsetHeight = height + (60 * buttons.Length - 1);
+			// button, plus 60 between each two.
+			float offsetHeight = height + (60 * (buttons.Length - 1));
 
 			if (scaleContent) 
 			{

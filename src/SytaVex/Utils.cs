@@ -80,20 +80,20 @@ namespace SytaVex
     }
 
     /// <summary>
-    /// Teens take "th": 1 gives "1st", 11 gives "11th", 12 gives "12th", 22 gives "22nd".
+    /// Teens take "th": 1 gives "1st", 11 gives "11th", 112 gives "112th", 22 gives "22nd".
     /// </summary>
     public static string DisplayRanking(int rank)
     {
       string r = rank + "";
-      if (rank % 10 == 1 && rank != 11)
+      if (rank % 10 == 1 && rank % 100 != 11)
       {
         return r + "st";
       }
-      if (rank % 10 == 2 && rank != 12)
+      if (rank % 10 == 2 && rank % 100 != 12)
       {
         return r + "nd";
       }
-      if (rank % 10 == 3 && rank != 13)
+      if (rank % 10 == 3 && rank % 100 != 13)
       {
         return r + "rd";
       }
