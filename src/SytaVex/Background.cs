@@ -31,7 +31,7 @@ namespace SytaVex {
 		void UpdatePos() {
 			// Shifts the image up on screens wider than the reference aspect; e.g. ratio 0.5 gives
 			// a diff of about 0.038, so y is about 38.
-			float ratio = (float)UnityEngine.Screen.width / (float)UnityEngine.Screen.height;
+			float ratio = (float)Screen.width / Screen.height;
 			float diff = ratio - 0.4620536f;
 
 			RectTransform rect = GetComponent<RectTransform>();

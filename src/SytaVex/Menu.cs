@@ -39,7 +39,7 @@ namespace SytaVex
         void Awake()
         {
             bSetting.onClick.AddListener(delegate {
-                GameObject g = Instantiate(game.resourcesManager.popupSetting) as GameObject;
+                GameObject g = Instantiate(game.resourcesManager.popupSetting);
                 g.GetComponent<PopupSetting>().game = game;
             });
             bCustom.onClick.AddListener(delegate {

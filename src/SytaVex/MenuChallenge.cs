@@ -77,7 +77,7 @@ namespace SytaVex
         Vector3 GetEndPos()
         {
             // With a height of 940: (2208 - 470 - 140) / 2 = 799 units up.
-            return Vector3.up * (float)(2208 - GetHeight() / 2 - 140) / 2f;
+            return Vector3.up * (2208 - GetHeight() / 2 - 140) / 2f;
         }
 
         public void Update()
@@ -143,7 +143,7 @@ namespace SytaVex
 
         ChallengeLine Create(ChallengeLine.Mode mode)
         {
-            var line = Instantiate(game.resourcesManager.ChallengeLine, layout.transform) as GameObject;
+            var line = Instantiate(game.resourcesManager.ChallengeLine, layout.transform);
             var finalLine = line.GetComponent<ChallengeLine>();
             finalLine.game = game;
             finalLine.mode = mode;

@@ -89,7 +89,7 @@ namespace SytaVex {
             public void SetFocus(ParkCharacter character)
         {
             // Selecting also turns camera following on and collects the visitor's gem.
-            characterFocus = character as ParkCharacter;
+            characterFocus = character;
             park.parkMenu.SetFocus(true);
             character.Select();
         }

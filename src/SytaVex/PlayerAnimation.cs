@@ -62,7 +62,7 @@ namespace SytaVex
 
         public void StartWalking()
         {
-            if (!(animator != null))
+            if (animator == null)
             {
                 return;
             }
@@ -80,7 +80,7 @@ namespace SytaVex
 
         public void StopWalking()
         {
-            if (!(animator != null))
+            if (animator == null)
             {
                 return;
             }

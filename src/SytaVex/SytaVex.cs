@@ -28,7 +28,7 @@ namespace SytaVex {
 		public void SetGame(Game game)
 		{
 			this.game = game;
-			GameObject platform = (GameObject)GameObject.Instantiate(this.game.resourcesManager.GetPlatform(), transform);
+			GameObject platform = GameObject.Instantiate(this.game.resourcesManager.GetPlatform(), transform);
 			platform.transform.localEulerAngles = Vector3.up * angle;
 		}
 		
@@ -98,7 +98,7 @@ namespace SytaVex {
 
 			else 
 			{
-				player = ((GameObject)GameObject.Instantiate (game.resourcesManager.Player, game.transform)).GetComponent<Player>();
+				player = GameObject.Instantiate (game.resourcesManager.Player, game.transform).GetComponent<Player>();
 				player.game = game;
 				player.gameObject.AddComponent<IA> ();
 				player.GetComponent<IA> ().game = game;
@@ -164,7 +164,7 @@ namespace SytaVex {
 
 		public static void DisplayPopUpMenu (ResourcesManager resourcesManager, string title, Button[] buttons, bool scaleContent = true, Action callbackButtonClose = null, string labelButtonClose = "Close")
 		{
-			PopUp popup = ((GameObject)Instantiate (resourcesManager.popUpMenu)).GetComponent<PopUp> ();
+			PopUp popup = Instantiate (resourcesManager.popUpMenu).GetComponent<PopUp> ();
 			popup.titleText.text = title;
 
 			float height = 460f;
@@ -202,7 +202,7 @@ namespace SytaVex {
 
 		public static void DisplayPopUpAlert (ResourcesManager resourcesManager, string title, string mainText, Action callbackButtonOk = null, string labelButtonOk = "Ok", int mainTextFontSize = 60)
 		{
-			PopUp popup = ((GameObject)Instantiate (resourcesManager.popUpAlert)).GetComponent<PopUp> ();
+			PopUp popup = Instantiate (resourcesManager.popUpAlert).GetComponent<PopUp> ();
 			popup.titleText.text = title;
 			popup.mainText.text = mainText;
 			popup.mainText.fontSize = mainTextFontSize;
@@ -218,7 +218,7 @@ namespace SytaVex {
 
 		public static void DisplayPopUpConfirm (ResourcesManager resourcesManager, string title, string mainText, Action callbackButtonYes, Action callbackButtonNo = null, string labelButtonLeft = "No", string labelButtonRight = "Yes", int mainTextFontSize = 60)
 		{ 
-			PopUp popup = ((GameObject)Instantiate (resourcesManager.popUpConfirm)).GetComponent<PopUp> ();
+			PopUp popup = Instantiate (resourcesManager.popUpConfirm).GetComponent<PopUp> ();
 			popup.titleText.text = title;
 			popup.mainText.text = mainText;
 			popup.mainText.fontSize = mainTextFontSize;
@@ -858,7 +858,7 @@ namespace SytaVex {
 			int i = 0;
 			foreach (Sprite sky in game.resourcesManager.skies) 
 			{
-				Theme theme = ((GameObject)Instantiate (game.resourcesManager.MCTheme, contentScroll.transform)).GetComponent<Theme>();
+				Theme theme = Instantiate (game.resourcesManager.MCTheme, contentScroll.transform).GetComponent<Theme>();
 				theme.game = game;
 				theme.iSky.sprite = sky;
 				i++;
