@@ -68,21 +68,18 @@ namespace SytaVex {
 
 		void Clean() {
 			foreach (PlayerSlot slot in GetComponentsInChildren<PlayerSlot>()) {
-				Component c = slot;
 				// Unparents before Destroy, which only acts at frame end, so
 				// GetComponentsInChildren stops finding the object at once.
-				c.transform.parent = null;
-				Destroy(c.gameObject);
+				slot.transform.parent = null;
+				Destroy(slot.gameObject);
 			}
 			foreach (IA ia in GetComponentsInChildren<IA>()) {
-				Component c = ia;
-				c.transform.parent = null;
-				Destroy(c.gameObject);
+				ia.transform.parent = null;
+				Destroy(ia.gameObject);
 			}
 			foreach (Beam beam in GetBeams()) {
-				Component c = beam;
-				c.transform.parent = null;
-				Destroy(c.gameObject);
+				beam.transform.parent = null;
+				Destroy(beam.gameObject);
 			}
 		}
 
@@ -247,12 +244,11 @@ namespace SytaVex {
 			EndGame();
 
 			foreach(Beam beam in GetBeams()) {
-				Beam b = beam;
 				// Old beams are unparented so AddBeams and GetBeams no longer see them while they
 				// shrink away.
-				b.transform.parent = null;
-				b.transform.DOScale(0, 0.5f).OnComplete(() => {
-					Object.Destroy(b.gameObject);
+				beam.transform.parent = null;
+				beam.transform.DOScale(0, 0.5f).OnComplete(() => {
+					Object.Destroy(beam.gameObject);
 				});
 			}
 			AddBeams();

@@ -160,11 +160,10 @@ namespace SytaVex
 
         void KillAll()
         {
-            var mode = false;
-            bPlay.transform.DOKill(mode);
-            bCustom.transform.DOKill(mode);
-            bChallenges.transform.DOKill(mode);
-            bSetting.transform.DOKill(mode);
+            bPlay.transform.DOKill(false);
+            bCustom.transform.DOKill(false);
+            bChallenges.transform.DOKill(false);
+            bSetting.transform.DOKill(false);
         }
     }
 }

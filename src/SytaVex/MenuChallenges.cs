@@ -204,8 +204,7 @@ namespace SytaVex
 
         void KillAll()
         {
-            var mode = false;
-            bBack.transform.DOKill(mode);
+            bBack.transform.DOKill(false);
         }
     }
 }

@@ -163,13 +163,12 @@ namespace SytaVex
 
         void KillAll()
         {
-            var mode = false;
-            bBack.transform.DOKill(mode);
-            bThemes.transform.DOKill(mode);
-            bCharacters.transform.DOKill(mode);
+            bBack.transform.DOKill(false);
+            bThemes.transform.DOKill(false);
+            bCharacters.transform.DOKill(false);
             // Also stops the list slides, so a hide or show cut short cannot keep moving a list.
-            themes.transform.DOKill(mode);
-            characters.transform.DOKill(mode);
+            themes.transform.DOKill(false);
+            characters.transform.DOKill(false);
         }
     }
 }

@@ -192,11 +192,9 @@ namespace SytaVex {
 		
 		private void KillAll () 
 		{
-			bool completed = false;
-			
-			bRiveveRewardVideo.transform.DOKill(completed);
-			bReviveLife.transform.DOKill(completed);
-			bBuyLife.transform.DOKill(completed);
+			bRiveveRewardVideo.transform.DOKill(false);
+			bReviveLife.transform.DOKill(false);
+			bBuyLife.transform.DOKill(false);
 		}
 
 	} 

@@ -88,8 +88,7 @@ namespace SytaVex {
         }
 
         private void AnimationFinish() {
-            foreach (var p in doingActivityCharacters){
-                var pc = p;
+            foreach (var pc in doingActivityCharacters){
                 pc.transform.parent = oldParent;
                 // Pushes each rider 1.5 units straight out from the ride's centre, on the ground
                 // plane.

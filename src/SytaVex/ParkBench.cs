@@ -46,8 +46,7 @@ namespace SytaVex {
 
                     // sitting time
                     rot.y = rot.y + 1;
-                    TweenCallback tweenCallback;
-                    pc.transform.DOLocalRotate(rot, 10f).OnComplete(tweenCallback = () => {
+                    pc.transform.DOLocalRotate(rot, 10f).OnComplete(() => {
                         // Unlike the seesaw, each sitter frees its own slot and entry, so the
                         // bench never waits for the other sitter.
                         pc.transform.parent = oldParent;

@@ -44,10 +44,9 @@ namespace SytaVex {
 							// A 1-degree turn over 10 s serves as the play timer while the visitor
 							// sits.
 							rot.y += 1;
-							TweenCallback tweenCallback;
 							pc.transform
 								.DOLocalRotate(rot, 10.0f)
-								.OnComplete(tweenCallback = () => {
+								.OnComplete(() => {
 									pc.transform.parent = oldParent;
 									slot.used = false;
 									

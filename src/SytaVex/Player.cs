@@ -303,10 +303,9 @@ namespace SytaVex {
             transform.DOKill();
 
             status = Status.Dead;
-            Vector3 vector = transform.position;
             // The fall goes 1 to 10 units sideways on the side given by the beam, and down to y
             // -3.5 so it reaches the water trigger.
-            Vector3 jumpPosition = (!left) ? (vector - transform.right * UnityEngine.Random.Range(1f, 10f)) : (vector + transform.right * UnityEngine.Random.Range(1f, 10f));
+            Vector3 jumpPosition = (!left) ? (transform.position - transform.right * UnityEngine.Random.Range(1f, 10f)) : (transform.position + transform.right * UnityEngine.Random.Range(1f, 10f));
             jumpPosition.y = -3.5f;
             Touch();
             transform.DOLocalJump(jumpPosition, UnityEngine.Random.Range(1f, 5f), 1, UnityEngine.Random.Range(0.5f, 2f));

@@ -137,39 +137,36 @@ namespace SytaVex
             }
             // Turning runs at 360 degrees per second, so reaching 90 degrees takes about a quarter
             // of a second.
-            float speeder = Time.deltaTime * ROTATION_DIAMONDS * 4;
-            Vector3 vector = this.transform.localEulerAngles;
+            float step = Time.deltaTime * ROTATION_DIAMONDS * 4;
+            Vector3 rotation = transform.localEulerAngles;
             if (game.status == Game.Status.WillDiamonds)
             {
-                Vector3 vector2 = Vector3.up * ROTATION_DIAMONDS;
-                transform.localEulerAngles = Vector3.MoveTowards(vector, vector2, speeder);
+                Vector3 target = Vector3.up * ROTATION_DIAMONDS;
+                transform.localEulerAngles = Vector3.MoveTowards(rotation, target, step);
                 // Diamonds is entered only once the angle exactly matches the target, which
                 // MoveTowards reaches when the remaining gap is within one frame's step.
-                if (transform.localEulerAngles == vector2)
+                if (transform.localEulerAngles == target)
                 {
                     game.status = Game.Status.Diamonds;
                 }
             }
             else if (game.status == Game.Status.Winning)
             {
-                Vector3 vector2 = Vector3.zero;
-                transform.localEulerAngles = Vector3.MoveTowards(vector, vector2, speeder);
+                transform.localEulerAngles = Vector3.MoveTowards(rotation, Vector3.zero, step);
             }
         }
 
         private void UpdateMenuRotation()
         {
-            float speeder = Time.deltaTime * 360 * 1;
-            Vector3 vector = this.transform.localEulerAngles;
+            float step = Time.deltaTime * 360;
+            Vector3 rotation = transform.localEulerAngles;
             if (game.status == Game.Status.Menu || game.status == Game.Status.MenuCustom || game.status == Game.Status.MenuChallenges)
             {
-                Vector3 vector2 = Vector3.up * ROTATION_MENU;
-                transform.localEulerAngles = Vector3.MoveTowards(vector, vector2, speeder);
+                transform.localEulerAngles = Vector3.MoveTowards(rotation, Vector3.up * ROTATION_MENU, step);
             }
             else if (game.status == Game.Status.WillPlaying)
             {
-                Vector3 vector2 = Vector3.zero;
-                transform.localEulerAngles = Vector3.MoveTowards(vector, vector2, speeder);
+                transform.localEulerAngles = Vector3.MoveTowards(rotation, Vector3.zero, step);
             }
         }
 

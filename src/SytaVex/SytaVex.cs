@@ -403,7 +403,7 @@ namespace SytaVex {
 			// finishes.
 			r.DOScale(Vector3.one, 0.35f).SetEase(Ease.OutBack).SetDelay(index*0.2f).OnComplete(()=>
 				{
-					GameObject newObjFx = (GameObject)GameObject.Instantiate(game.resourcesManager.FXUnlockItem, newObj.transform);
+					GameObject.Instantiate(game.resourcesManager.FXUnlockItem, newObj.transform);
 				});
 		}
 
