@@ -53,11 +53,11 @@ namespace SytaVex {
 		void ResetSlots() {
 			PlayerSlot[] slots = game.center.GetPlayerSlot();
 			foreach (PlayerSlot slot in slots) {
-				Renderer renderers = slot.GetComponentInChildren<Renderer>();
+				Renderer renderer = slot.GetComponentInChildren<Renderer>();
 				// Slot material 0 takes the bottom colour and material 1 the top; the circle below
 				// uses the opposite indices.
-				renderers.materials[0].color = GetColorY(COLOR_SLOTBOTTOM_Y);
-				renderers.materials[1].color = GetColorY(COLOR_SLOTTOP_Y);
+				renderer.materials[0].color = GetColorY(COLOR_SLOTBOTTOM_Y);
+				renderer.materials[1].color = GetColorY(COLOR_SLOTTOP_Y);
 			}
 
 			{

@@ -7,7 +7,7 @@ namespace SytaVex {
 		/// <summary>
 		/// With 5 players this is 72 degrees, one slot apart.
 		/// </summary>
-		public static float STOPING_ANGLE = 360f / Center.NB_PLAYERS;
+		public static float STOPPING_ANGLE = 360f / Center.NB_PLAYERS;
 		public static float START_TIME = 0.5f;
 
 

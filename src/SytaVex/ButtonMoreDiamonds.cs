@@ -13,7 +13,7 @@ namespace SytaVex {
 			button.onClick.AddListener(() => {
 				// The reward is given before the step grows, so each later press offers
 				// diamond_by_reward_step more.
-				AddDiamonds(GetNbDiamondByForRewardedVideo());
+				AddDiamonds(GetNbDiamondsForRewardedVideo());
 				rewardedVideoStep++;
 			});
 		}
@@ -40,10 +40,10 @@ namespace SytaVex {
 		}
 
 		void UpdateIHM() {
-			text.text = "+" + GetNbDiamondByForRewardedVideo();
+			text.text = "+" + GetNbDiamondsForRewardedVideo();
 		}
 
-		public int GetNbDiamondByForRewardedVideo() {
+		public int GetNbDiamondsForRewardedVideo() {
 			// With the defaults, step 0 gives 50 and step 2 gives 150.
 			return DataManager.GetConfig().diamonds_by_reward + rewardedVideoStep * DataManager.GetConfig().diamonds_by_reward_step;
 		}

@@ -6,8 +6,8 @@ namespace SytaVex {
 		/// <summary>
 		/// The ads position is declared but Start only uses the plain menu position.
 		/// </summary>
-		private static Vector3 POSTION_MENU_ADS = new Vector3(0.9f, 4, -10);
-		private static Vector3 POSTION_MENU = new Vector3(0, 4, -10);
+		private static Vector3 POSITION_MENU_ADS = new Vector3(0.9f, 4, -10);
+		private static Vector3 POSITION_MENU = new Vector3(0, 4, -10);
 		private static float SPEED = 15;
 
 		public Game game;
@@ -20,7 +20,7 @@ namespace SytaVex {
 
 		void Start() {
 			this._posStart = this.cam.transform.position;
-			this.cam.transform.position = POSTION_MENU;
+			this.cam.transform.position = POSITION_MENU;
 			_distanceStart = game.canvasBack.planeDistance;
 			// In menus the back canvas moves to half its start distance; in play the camera
 			// returns to its start position.
@@ -28,14 +28,14 @@ namespace SytaVex {
 		}
 
 		void Update() {
-			Transform cam = this.cam.transform;
+			Transform camTransform = this.cam.transform;
 			// Both position and distance move at most 15 units per second.
-			float cSPEED = Time.deltaTime * SPEED;
+			float step = Time.deltaTime * SPEED;
 			if (this.game.status == Game.Status.Menu || this.game.status == Game.Status.MenuChallenges || this.game.status == Game.Status.MenuCustom) {
-				game.canvasBack.planeDistance = Mathf.MoveTowards(game.canvasBack.planeDistance, _distanceEnd, cSPEED);
+				game.canvasBack.planeDistance = Mathf.MoveTowards(game.canvasBack.planeDistance, _distanceEnd, step);
 			} else {
-				cam.position = Vector3.MoveTowards(cam.position, _posStart, cSPEED);
-				game.canvasBack.planeDistance = Mathf.MoveTowards(game.canvasBack.planeDistance, _distanceStart, cSPEED);
+				camTransform.position = Vector3.MoveTowards(camTransform.position, _posStart, step);
+				game.canvasBack.planeDistance = Mathf.MoveTowards(game.canvasBack.planeDistance, _distanceStart, step);
 			}
 		}
 	}

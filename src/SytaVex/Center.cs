@@ -192,8 +192,8 @@ namespace SytaVex {
 		}
 
 		public void SetColorPillar(Color color) {
-			Renderer renderers = pillar.GetComponentInChildren<Renderer>();
-			renderers.materials[1].color = color;
+			Renderer pillarRenderer = pillar.GetComponentInChildren<Renderer>();
+			pillarRenderer.materials[1].color = color;
 		}
 
 		public void SetColorBeams(Color color, bool isDefaultColor = false) {
@@ -206,14 +206,14 @@ namespace SytaVex {
 				// the pillar is recoloured only if at least one does.
 				if (beam.willChange || isDefaultColor) {
 					change = true;
-					Renderer renderers = beam.beam.GetComponentInChildren<Renderer>();
-					renderers.materials[0].color = color;
+					Renderer beamRenderer = beam.beam.GetComponentInChildren<Renderer>();
+					beamRenderer.materials[0].color = color;
 				}
 			}
 			if (!isDefaultColor && !change)
 				return;
-			Renderer rendererss = pillar.GetComponentInChildren<Renderer>();
-			rendererss.materials[0].color = color;
+			Renderer pillarRenderer = pillar.GetComponentInChildren<Renderer>();
+			pillarRenderer.materials[0].color = color;
 		}
 
 		public void Shake(int nb, float speed = 0) {

@@ -63,7 +63,7 @@ namespace SytaVex {
 			return Mathf.Max(0, nb - value);
 		}
 
-		public void Inscrease(int nb) {
+		public void Increase(int nb) {
 			// Once the goal is met further increases are ignored and the sound plays once.
 			bool oldComplete = GetVal() == 0;
 			

@@ -118,11 +118,11 @@ namespace SytaVex {
 
                         if(mode == Mode.Standard){
                             DataManager.NextLevel();
-                            unlackableItem = CompleteLevel();
+                            unlockableItem = CompleteLevel();
                         } else if(mode == Mode.Challenge)
                         {
                             DataManager.SetNumChallenge(menuChallenge.numChallenge);
-                            unlackableItem = CompleteChallenge();
+                            unlockableItem = CompleteChallenge();
                         }
 
                         center.EndGame();
@@ -157,8 +157,8 @@ namespace SytaVex {
 
         public int nbDiamonds { get; set; }
 
-        private ParkMapElement.Activity[] unlackableItem;
-        private bool unlackableMapExtension;
+        private ParkMapElement.Activity[] unlockableItem;
+        private bool unlockableMapExtension;
         private bool _showAds;
 
         void GANewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus status)
@@ -318,14 +318,14 @@ namespace SytaVex {
         void CheckUnlockItem(){
             int[] list = GetNumCharactersNewUnlockable();
 
-            Debug.Log("Wololo cLength : " + list.Length + " unlackableItem Size : " + unlackableItem?.Length + "plateform : " + unlackableMapExtension);
+            Debug.Log("Wololo cLength : " + list.Length + " unlackableItem Size : " + unlockableItem?.Length + "plateform : " + unlockableMapExtension);
 
             if(list.Length != 0){
                 GameObject goPopupCharacter = Instantiate(resourcesManager.popUpCharacters);
                 PopupCharacters popupCharacter = goPopupCharacter.GetComponent<PopupCharacters>();
                 popupCharacter.game = this;
                 popupCharacter.AddCharacters(list);
-                popupCharacter.AddCallbackOnLatter(DisplayUnlockableParkElement);
+                popupCharacter.AddCallbackOnLater(DisplayUnlockableParkElement);
             } else {
                 DisplayUnlockableParkElement();
             }
@@ -336,17 +336,17 @@ namespace SytaVex {
         /// are shown only once.
         /// </summary>
         private void DisplayUnlockableParkElement() {
-            if(unlackableItem == null && !unlackableMapExtension)
+            if(unlockableItem == null && !unlockableMapExtension)
                 return;
 
-            GameObject goPopupUnlackableActivities = Instantiate(resourcesManager.popUpUnlockableItem);
-            PopupUnlackableParkItem popupUnlackableActivities = goPopupUnlackableActivities.GetComponent<PopupUnlackableParkItem>();
-            popupUnlackableActivities.game = this;
-            popupUnlackableActivities.AddActivities(unlackableItem);
-            popupUnlackableActivities.AddParkMapElement(unlackableMapExtension);
+            GameObject goPopupUnlockableActivities = Instantiate(resourcesManager.popUpUnlockableItem);
+            PopupUnlackableParkItem popupUnlockableActivities = goPopupUnlockableActivities.GetComponent<PopupUnlackableParkItem>();
+            popupUnlockableActivities.game = this;
+            popupUnlockableActivities.AddActivities(unlockableItem);
+            popupUnlockableActivities.AddParkMapElement(unlockableMapExtension);
 
-            unlackableItem = null;
-            unlackableMapExtension = false;
+            unlockableItem = null;
+            unlockableMapExtension = false;
 
         }
 
@@ -448,8 +448,8 @@ namespace SytaVex {
             if(level == DataManager.GetConfig().badcule.min_level && numChallenge >= DataManager.GetConfig().badcule.min_challenge)
                 list.Add(ParkMapElement.Activity.Badcule);
 
-            // Map extention
-            unlackableMapExtension = DataManager.GetLevel() % DataManager.GetConfig().map_element_nb_levels_can_buy == 0;
+            // Map extension
+            unlockableMapExtension = DataManager.GetLevel() % DataManager.GetConfig().map_element_nb_levels_can_buy == 0;
 
             if(list.Count != 0)
                 return list.ToArray();

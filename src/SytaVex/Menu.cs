@@ -69,7 +69,7 @@ namespace SytaVex
             buttons.GetComponent<RectTransform>().localScale = MenuCustom.GetScale(true);
 
             IAlertAnimationStart();
-            AnimNoAddStart();
+            AnimNoAdsStart();
         }
 
         void Start()
@@ -84,13 +84,13 @@ namespace SytaVex
         /// Endless pulse: each half re-queues the next, so the loop runs until the tweens on this
         /// transform are killed. The base scale is read once at start.
         /// </summary>
-        void AnimNoAddStart()
+        void AnimNoAdsStart()
         {
             var rt = bNoAds.GetComponent<RectTransform>();
             var scale = rt.localScale;
             rt.DOScale(scale.x * 1.1f, 1f).SetEase(Ease.Linear).OnComplete(() => {
                 rt.DOScale(scale.x, 1f).SetEase(Ease.Linear).OnComplete(() => {
-                    AnimNoAddStart();
+                    AnimNoAdsStart();
                 });
             });
         }
@@ -140,7 +140,7 @@ namespace SytaVex
             KillAll();
             // Buttons start at zero so the grow tween runs from nothing even if a hide was cut
             // short.
-            ScallAll(Vector3.zero);
+            ScaleAll(Vector3.zero);
             gameObject.SetActive(true);
             bPlay.transform.DOScale(1, ANIMATION_TIME).SetEase(ANIMATION_EFFECT);
             // The secondary buttons start halfway through the play button's animation.
@@ -150,7 +150,7 @@ namespace SytaVex
             SoundManager.PlayEffect(SoundManager.e_Effects.PageChange, transform);
         }
 
-        void ScallAll(Vector3 scale)
+        void ScaleAll(Vector3 scale)
         {
             bPlay.transform.localScale = scale;
             bCustom.transform.localScale = scale;

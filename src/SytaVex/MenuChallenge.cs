@@ -118,17 +118,17 @@ namespace SytaVex
 
         public void Jump()
         {
-            jump.Inscrease(1);
+            jump.Increase(1);
         }
 
         public void DoubleJump()
         {
-            doubleJump.Inscrease(1);
+            doubleJump.Increase(1);
         }
 
         public void Points(int nb)
         {
-            points.Inscrease(nb);
+            points.Increase(nb);
         }
 
         public void Hide()

@@ -187,7 +187,7 @@ namespace SytaVex
             _isShow = true;
 
             KillAll();
-            ScallAll(Vector3.zero);
+            ScaleAll(Vector3.zero);
             gameObject.SetActive(true);
 
             bBack.transform.DOScale(1, Menu.ANIMATION_TIME).SetDelay(Menu.ANIMATION_TIME / 2f).SetEase(Menu.ANIMATION_EFFECT);
@@ -197,7 +197,7 @@ namespace SytaVex
             SoundManager.PlayEffect(SoundManager.e_Effects.PageChange, transform);
         }
 
-        void ScallAll(Vector3 scale)
+        void ScaleAll(Vector3 scale)
         {
             bBack.transform.localScale = scale;
         }

@@ -16,7 +16,7 @@ namespace SytaVex
         public static int CELL_NB_BY_LINE = 4;
 
         static int NUM_CHARACTERS = 0;
-        static int NUM_THEMS = 1;
+        static int NUM_THEMES = 1;
 
         public Game game;
         public Button bBack;
@@ -68,7 +68,7 @@ namespace SytaVex
                 UpdateUI();
             });
             bThemes.onClick.AddListener(delegate {
-                _index = NUM_THEMS;
+                _index = NUM_THEMES;
                 UpdateUI();
             });
             UpdateUI();
@@ -98,10 +98,10 @@ namespace SytaVex
         {
             // The button for the current list is disabled, so it cannot be pressed again.
             bCharacters.interactable = !(_index == NUM_CHARACTERS);
-            bThemes.interactable = !(_index == NUM_THEMS);
+            bThemes.interactable = !(_index == NUM_THEMES);
 
             AppearList(characters.gameObject, NUM_CHARACTERS);
-            AppearList(themes.gameObject, NUM_THEMS);
+            AppearList(themes.gameObject, NUM_THEMES);
         }
 
         public void SelectCharactersList()
@@ -141,7 +141,7 @@ namespace SytaVex
             _isShow = true;
 
             KillAll();
-            ScallAll(Vector3.zero);
+            ScaleAll(Vector3.zero);
             gameObject.SetActive(true);
 
             // The tab buttons use the scale capped at 1; the back button always grows to 1.
@@ -154,7 +154,7 @@ namespace SytaVex
             SoundManager.PlayEffect(SoundManager.e_Effects.PageChange, transform);
         }
 
-        void ScallAll(Vector3 scale)
+        void ScaleAll(Vector3 scale)
         {
             bBack.transform.localScale = scale;
             bThemes.transform.localScale = scale;

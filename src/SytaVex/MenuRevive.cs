@@ -163,7 +163,7 @@ namespace SytaVex {
 			// Running show or hide tweens are killed without completing, then scales are reset to
 			// zero so every button grows from nothing.
 			KillAll();
-			ScallAll(Vector3.zero);
+			ScaleAll(Vector3.zero);
 
 			bRiveveRewardVideo.transform.DOScale(1, Menu.ANIMATION_TIME).SetEase(Menu.ANIMATION_EFFECT).OnComplete(delegate 
 			{
@@ -183,7 +183,7 @@ namespace SytaVex {
 			iProgressBar.fillAmount = 1f;
 		}
 		
-		private void ScallAll(Vector3 scale) 
+		private void ScaleAll(Vector3 scale) 
 		{
 			bRiveveRewardVideo.transform.localScale  = scale;
 			bReviveLife.transform.localScale  = scale;

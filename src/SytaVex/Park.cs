@@ -20,7 +20,7 @@ namespace SytaVex {
 		public ParkItemManager parkItemManager;
 		public MeshRenderer water;
 		
-		private static float RADIUS_SPAWAN = 3.5f;
+		private static float RADIUS_SPAWN = 3.5f;
 
 		private Color oldWaterColor;
 
@@ -76,12 +76,12 @@ namespace SytaVex {
 		public Vector3 CharacterSpawnPosition (ParkMapElement pme) 
 		{
 			Vector3 spawnPos = Vector3.zero;
-			// Picks a point on a circle of RADIUS_SPAWAN (3.5) around the element, at a random
+			// Picks a point on a circle of RADIUS_SPAWN (3.5) around the element, at a random
 			// whole-degree angle.
 			float dir = Random.Range(0,360);
 
-			spawnPos.x = pme.transform.position.x + Mathf.Sin(Mathf.Deg2Rad * dir) * RADIUS_SPAWAN;
-			spawnPos.z = pme.transform.position.z + Mathf.Cos(Mathf.Deg2Rad * dir) * RADIUS_SPAWAN;
+			spawnPos.x = pme.transform.position.x + Mathf.Sin(Mathf.Deg2Rad * dir) * RADIUS_SPAWN;
+			spawnPos.z = pme.transform.position.z + Mathf.Cos(Mathf.Deg2Rad * dir) * RADIUS_SPAWN;
 
 			return spawnPos;
 		}
@@ -130,7 +130,7 @@ namespace SytaVex {
 
 		private Vector3 GetPosition () 
 		{
-			int trys = 0;
+			int tries = 0;
 			bool isFree = true;
 
 			Vector3 pos;
@@ -140,7 +140,7 @@ namespace SytaVex {
 			{
 				isFree = true;
 				pos = GetDestination();
-				trys++;
+				tries++;
 
 				foreach(var character in GetParkCharacters()) 
 				{
@@ -148,7 +148,7 @@ namespace SytaVex {
 						isFree = false;
 				}
 			} 
-			while(!isFree && trys < 100);
+			while(!isFree && tries < 100);
 
 			return pos;
 		}

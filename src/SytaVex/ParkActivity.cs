@@ -22,7 +22,7 @@ public abstract class ParkActivity : MonoBehaviour
 
     private static float VALIDATION_DISTANCE = 0.1f;
 
-    protected ParkCharacter.State avtivityState;
+    protected ParkCharacter.State activityState;
 
     protected Transform oldParent;
 
@@ -36,14 +36,14 @@ public abstract class ParkActivity : MonoBehaviour
     protected virtual void Awake () {
 		// The queue point is optional. Without it, characters join by coming within
 		// activityJoiningDistance of the activity.
-		var guiWaitingQueueStartPoint = Utils.GetChildGameObjectByName(this.gameObject,"WaitingQueueStartPoint");
+		var goWaitingQueueStartPoint = Utils.GetChildGameObjectByName(this.gameObject,"WaitingQueueStartPoint");
 
-		if(guiWaitingQueueStartPoint == null)
+		if(goWaitingQueueStartPoint == null)
 		{
 			return;
 		}
 		
-		waitingQueueStartPoint = guiWaitingQueueStartPoint.transform;
+		waitingQueueStartPoint = goWaitingQueueStartPoint.transform;
     }
 
     protected virtual void Start () 

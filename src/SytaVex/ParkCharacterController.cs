@@ -28,12 +28,12 @@ namespace SytaVex {
             if (position == null)
                 return;
 
-            Vector3 temp = position.Value;
+            Vector3 screenPoint = position.Value;
             // ScreenToWorldPoint needs a depth; 10 units in front of the camera gives a point
             // along the tap ray.
-            temp.z = 10.0f;
+            screenPoint.z = 10.0f;
             // exit if touch on UI Elements or on a target
-            if (Utils.IsInputOverUI() || RayCastTarget(temp))
+            if (Utils.IsInputOverUI() || RayCastTarget(screenPoint))
                 return;
             PlayerMove(position.Value);
         }

@@ -49,7 +49,7 @@ namespace SytaVex {
 
 		public ParkMapElementJson info { get; set; }
 
-		/** MomoBehaviour functions **/
+		/** MonoBehaviour functions **/
 
 		void Awake() {
 			// Tiles start hidden; Refresh and edit mode decide what is shown.
@@ -63,7 +63,7 @@ namespace SytaVex {
 			Refresh();
 		}
 
-		/** Instatiate functions **/
+		/** Instantiate functions **/
 
 		public void Init() {
 			transform.position = new Vector3(info.x * SIZE, 0, info.z * SIZE);

@@ -50,8 +50,8 @@ namespace SytaVex {
 				int price = DataManager.GetConfig().character_price;	
 				// The visitor limit grows with park size: per-tile count times active tiles. With
 				// 3 per tile and 4 tiles, up to 12 visitors.
-				int CharactersLimitByActiveParkMapElement = nbPlayersByMapElement * park.GetActiveParkMapElements().Length;
-				if (DataManager.GetDiamonds() >= price && CharactersLimitByActiveParkMapElement >= park.infos.nbCharacters + 1)
+				int charactersLimitByActiveParkMapElement = nbPlayersByMapElement * park.GetActiveParkMapElements().Length;
+				if (DataManager.GetDiamonds() >= price && charactersLimitByActiveParkMapElement >= park.infos.nbCharacters + 1)
 				{
 					PopUp.DisplayPopUpConfirm(park.resourcesManager,
 						"Add Player",
@@ -61,7 +61,7 @@ namespace SytaVex {
 							park.AddCharacter();//Add Character
 						}, null, "No", "Yes", 60);
 				}
-				else if(CharactersLimitByActiveParkMapElement <= park.infos.nbCharacters)
+				else if(charactersLimitByActiveParkMapElement <= park.infos.nbCharacters)
 				{
 					PopUp.DisplayPopUpAlert(park.resourcesManager,
 					"Add Player",

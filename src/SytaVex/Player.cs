@@ -14,9 +14,9 @@ namespace SytaVex {
         private GameObject _character;
         public PlayerAnimation playerAnimation;
         private bool _isTouch;
-        private static string[] SUCCES_WORDS = { "Wow !", "Good !", "Well done !", "Great !", "Perfect !", "Amazing !" };
+        private static string[] SUCCESS_WORDS = { "Wow !", "Good !", "Well done !", "Great !", "Perfect !", "Amazing !" };
         public static float JUMP_POWER = 1.5f;
-        public static float JUMP_COEL_DURATION = 0.9f;
+        public static float JUMP_COEF_DURATION = 0.9f;
         private int _numCharacter;
         public PlayerSlot playerSlot { get; set; }
         public bool isThePlayer { get; set; }
@@ -49,7 +49,7 @@ namespace SytaVex {
             // DEGREE constant and the centre's current degree, then by 0.9. When GetDegree equals
             // DEGREE the jump lasts 0.9 of a per-player slot, so a faster centre makes jumps
             // shorter.
-            return Center.ROUND_TIME_DEFAULT / Center.NB_PLAYERS * Center.DEGREE / game.center.GetDegree() * JUMP_COEL_DURATION;
+            return Center.ROUND_TIME_DEFAULT / Center.NB_PLAYERS * Center.DEGREE / game.center.GetDegree() * JUMP_COEF_DURATION;
         }
 
         private void Start()
@@ -153,14 +153,14 @@ namespace SytaVex {
                 // double jump. For example, two turns with a double jump gives 4.
                 if (isThePlayer && _beamNbTurn < playerSlot.beamNbTurn)
                 {
-                    int nbDiamonds = playerSlot.beamNbTurn - _beamNbTurn;
+                    int nbPoints = playerSlot.beamNbTurn - _beamNbTurn;
                     if (_doubleJump)
                     {
-                        nbDiamonds *= 2;
+                        nbPoints *= 2;
                     }
                     if (game.mode == Game.Mode.Challenge)
                     {
-                        game.menuChallenge.Points(nbDiamonds);
+                        game.menuChallenge.Points(nbPoints);
                     }
                     _beamNbTurn = playerSlot.beamNbTurn;
                 }
@@ -198,7 +198,7 @@ namespace SytaVex {
                     _doubleJump = true;
                     if (game.mode == Game.Mode.Challenge)
                     {
-                        DisplayFloatingText(SUCCES_WORDS[UnityEngine.Random.Range(0, SUCCES_WORDS.Length)], UnityEngine.Random.Range(0, 2) == 0);
+                        DisplayFloatingText(SUCCESS_WORDS[UnityEngine.Random.Range(0, SUCCESS_WORDS.Length)], UnityEngine.Random.Range(0, 2) == 0);
                     }
                     if (isThePlayer)
                     {

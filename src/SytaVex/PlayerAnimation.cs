@@ -46,14 +46,14 @@ namespace SytaVex
         {
             // The animator is looked for on a child named "main_character". If that child has
             // none, one is added using a fresh copy of the game controller.
-            foreach (Transform transform in GetComponentsInChildren<Transform>())
+            foreach (Transform trans in GetComponentsInChildren<Transform>())
             {
-                if(transform.name == "main_character")
+                if(trans.name == "main_character")
                 {
-                    animator = transform.gameObject.GetComponent<Animator>();
+                    animator = trans.gameObject.GetComponent<Animator>();
                     if (animator == null)
                     {
-                        animator = transform.gameObject.AddComponent<Animator>();
+                        animator = trans.gameObject.AddComponent<Animator>();
                         animator.runtimeAnimatorController = Instantiate(player.game.resourcesManager.animatorControllerGame);
                     }
                 }

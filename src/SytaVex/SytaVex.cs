@@ -371,7 +371,7 @@ namespace SytaVex {
 			UpdateIHM();
 		}
 
-		public void AddCallbackOnLatter(Action callback)
+		public void AddCallbackOnLater(Action callback)
 		{
 			callbackLater = callback;
 		}
@@ -877,22 +877,22 @@ namespace SytaVex {
 				return Utils.DEFAULT_BACKGROUND;
 			}
 
-			List<int> max = new List<int> ();
+			List<int> unlocked = new List<int> ();
 
 			// infos is indexed with the same counter as skies, so theme i unlocks at
 			// infos[i].level. Both lists must stay in the same order.
-			int valLevel = DataManager.GetLevel ();
+			int level = DataManager.GetLevel ();
 			int i = 0;
 			foreach (Sprite sky in game.resourcesManager.skies) 
 			{
 				// Reaching a theme's exact unlock level selects that theme right away, so a newly
 				// unlocked background is shown on that level.
-				if (valLevel == infos[i].level) {
+				if (level == infos[i].level) {
 					return i;
 				}
 
-				if (valLevel > infos[i].level) {
-					max.Add (i);
+				if (level > infos[i].level) {
+					unlocked.Add (i);
 				}
 				i++;
 			}
@@ -900,7 +900,7 @@ namespace SytaVex {
 			// -1 means no theme was stored, so one is picked at random from the themes whose
 			// unlock level is already passed. Otherwise the stored theme is used.
 			if (DataManager.GetNumTheme() == -1) {
-				return max [UnityEngine.Random.Range (0, max.Count)];
+				return unlocked [UnityEngine.Random.Range (0, unlocked.Count)];
 			} else {
 				return DataManager.GetNumTheme ();
 			}

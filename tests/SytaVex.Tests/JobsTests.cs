@@ -55,7 +55,7 @@ namespace SytaVex.Tests
             Assert.Equal(Game.Status.Playing, game.status);
             Assert.Equal("加速", Play.Find<Text>("menuGame/textSpeed").text);
             Assert.True(game.center.GetDegree() > Center.DEGREE);
-            Assert.True(game.player.JumpDuration() < Center.ROUND_TIME_DEFAULT / Center.NB_PLAYERS * Player.JUMP_COEL_DURATION);
+            Assert.True(game.player.JumpDuration() < Center.ROUND_TIME_DEFAULT / Center.NB_PLAYERS * Player.JUMP_COEF_DURATION);
 
             for (int i = 0; i < 600 && game.status == Game.Status.Playing; i++)
             {
