@@ -26,7 +26,7 @@ namespace SytaVex {
 		private void Start() {
 			this.willChange = Random.Range(0, 2) == 0;
 			// Starts at a random slot angle, a multiple of 72 degrees.
-			transform.Rotate(Vector3.up, 360f / Center.NB_PLAYERS * Random.Range(0, Center.NB_PLAYERS));
+			transform.Rotate(Vector3.up, STOPPING_ANGLE * Random.Range(0, Center.NB_PLAYERS));
 			SetLeft(Random.Range(0, 2) == 0);
 		}
 

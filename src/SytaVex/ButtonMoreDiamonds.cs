@@ -36,7 +36,7 @@ namespace SytaVex {
 
 		void Start() {
 			UpdateIHM();
-			InvokeRepeating("UpdateIHM", 0.1f, 0.1f);
+			InvokeRepeating("UpdateIHM", MenuGame.UPDATE_UI_TIME, MenuGame.UPDATE_UI_TIME);
 		}
 
 		void UpdateIHM() {

@@ -152,7 +152,7 @@ namespace SytaVex {
 			for (int i = 1; i < round; i++) {
 				degree *= Center.DEGREE_ROUND_COEF;
 			}
-			return degree - (degree % 72);
+			return degree - (degree % Beam.STOPPING_ANGLE);
 		}
 
 		public void StartRound() {

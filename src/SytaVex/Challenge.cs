@@ -28,7 +28,7 @@ namespace SytaVex {
 			});
 			tNum.text = "" + num;
 			UpdateUI();
-			InvokeRepeating("UpdateUI", 0.1f, 0.1f);
+			InvokeRepeating("UpdateUI", MenuGame.UPDATE_UI_TIME, MenuGame.UPDATE_UI_TIME);
 		}
 
 		void UpdateUI() {

@@ -48,7 +48,7 @@ namespace SytaVex {
 			if (num >= 0) {
 				tDiamonds.text = info.diamonds.ToString() + " Diams";
 			}
-			InvokeRepeating("UpdateUI", 0f, 0.1f);
+			InvokeRepeating("UpdateUI", 0f, MenuGame.UPDATE_UI_TIME);
 		}
 
 		public bool IsUnlock() {

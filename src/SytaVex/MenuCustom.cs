@@ -52,7 +52,7 @@ namespace SytaVex
             // This is (num + 4) / 4, not rounded up: 8 cells give 3 rows, so there is always one
             // extra row whenever the count is a multiple of four.
             float height = (num + CELL_NB_BY_LINE) / CELL_NB_BY_LINE;
-            return new Vector2(1242, CELL_HEIGHT * height + CELL_SPACE * (height - 1)) * GetScale().x;
+            return new Vector2(Utils.WIDTH, CELL_HEIGHT * height + CELL_SPACE * (height - 1)) * GetScale().x;
         }
 
         void Awake()

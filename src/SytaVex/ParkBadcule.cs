@@ -65,13 +65,13 @@ namespace SytaVex {
         private void Rotate(float it) {
             rotate = true;
             float speed = 1f;
-            Vector3 rotation = new Vector3(0f, 0f, 25f);
+            Vector3 rotation = new Vector3(0f, 0f, MAX_ROTATION);
             if (it == MAX_ITERATION) {
-                speed = 0.5f;
+                speed = SPEED;
             }
 
             if (it % 2 == 0) {
-                rotation =  new Vector3(0f, 0f, -25f);
+                rotation =  new Vector3(0f, 0f, -MAX_ROTATION);
             }
 
             if (it == 0) {

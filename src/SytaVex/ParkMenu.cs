@@ -82,7 +82,7 @@ namespace SytaVex {
 		// Start is called before the first frame update
 		void Start() {
 			// Polls every 0.1 s to keep the counter label and the zoom button states current.
-			InvokeRepeating("UpdateIHM", 0.1f, 0.1f);
+			InvokeRepeating("UpdateIHM", MenuGame.UPDATE_UI_TIME, MenuGame.UPDATE_UI_TIME);
 		}
 
 		private void UpdateIHM() {

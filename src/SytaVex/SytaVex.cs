@@ -160,7 +160,7 @@ namespace SytaVex {
 		public GameObject content;
 		public GameObject buttonGroups;
 
-		public static float SCALE => Screen.width / 1242f;
+		public static float SCALE => Screen.width / Utils.WIDTH;
 
 		public static void DisplayPopUpMenu (ResourcesManager resourcesManager, string title, Button[] buttons, bool scaleContent = true, Action callbackButtonClose = null, string labelButtonClose = "Close")
 		{
