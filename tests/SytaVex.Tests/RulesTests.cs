@@ -6,7 +6,7 @@ using Xunit;
 namespace SytaVex.Tests
 {
     /// <summary>
-    /// The rules and branches the jobs rest on.
+    /// The rules and branches those features rest on.
     /// </summary>
     public class RulesTests
     {

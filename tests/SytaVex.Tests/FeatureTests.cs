@@ -9,9 +9,9 @@ using Xunit;
 namespace SytaVex.Tests
 {
     /// <summary>
-    /// One test a job, through the example's scene and input.
+    /// One test for each thing the game does, through the example's scene and input.
     /// </summary>
-    public class JobsTests
+    public class FeatureTests
     {
         [Fact]
         public void StartShowsTheMainMenuWithLevelDiamondsAndPlayer()
