@@ -635,8 +635,6 @@ namespace SytaVex {
 				div = numPillar % (div + 1);
 			}
 
-			// Worked example for the beam: level 15 gives 15 / 7 = 2, then 15 % 3 = 0, so beam 0.
-			// Levels 0 to 6 keep div at 0 and always use beam 0.
 			return platforms [div % platforms.Count];
 		}
 
@@ -649,6 +647,8 @@ namespace SytaVex {
 
 			int numBeam = DataManager.GetLevel ();
 
+			// Worked example for the beam: level 15 gives 15 / 7 = 2, then 15 % 3 = 0, so beam 0.
+			// Levels 0 to 6 keep div at 0 and always use beam 0.
 			int div = numBeam / 7;
 
 			if(div > 0)
